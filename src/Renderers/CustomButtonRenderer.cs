@@ -1,0 +1,135 @@
+using Android.Widget;
+using ConsumerApp.Controls.CustomView;
+using ConsumerApp.Droid.Renderers;
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Color = Android.Graphics.Color;
+
+[assembly: ExportRenderer(typeof(Button), typeof(CustomButtonRenderer), new[] { typeof(VisualMarker.MaterialVisual) })]
+namespace ConsumerApp.Droid.Renderers
+{
+    using Annotation = global::Android.Graphics.Drawables.GradientDrawable;
+    /// <summary>
+    /// Styles every Material-visual Button. Buttons without an Image get a rounded fill with
+    /// enabled and disabled looks, and image buttons get only a rounded border.
+    /// </summary>
+    class CustomButtonRenderer : ButtonRenderer
+    {
+        /// <summary>
+        /// This corner radius is in pixels and applies to both looks. A BorderRadius change
+        /// re-applies this constant, not the element's value.
+        /// </summary>
+        private const int borderRadius = 30;
+        private Annotation _normal;
+        private Annotation _disabled;
+
+        public CustomButtonRenderer(Android.Content.Context context) : base(context) { }
+        protected override void OnElementChanged(ElementChangedEventArgs<Button> e)
+        {
+            base.OnElementChanged(e);
+
+            try
+            {
+                if (Control != null)
+                {
+                    var customButton = e.NewElement;
+
+                    if (customButton.Image == null)
+                    {
+                        // Only a CustomButton gets styled. For other buttons this gives null, and
+                        // the catch below ends styling.
+                        var customBtn = customButton as CustomButton;
+                        // UseGradient only picks between two solid fill colours.
+                        var GradientColors = "#91C364";
+                        if (!customBtn.UseGradient)
+                        {
+                            GradientColors = "#541969";
+                        }
+                        customButton.TextColor = customBtn.TextColor;
+                        _normal = new Annotation();
+                        // All RGB channels at -1 is Forms' Color.Default, meaning no
+                        // BackgroundColor was set. Only then is the UseGradient colour used.
+                        if (customButton.BackgroundColor.R == -1 && customButton.BackgroundColor.G == -1 && customButton.BackgroundColor.B == -1)
+                            _normal.SetColor(Color.ParseColor(GradientColors));
+                        else
+                            _normal.SetColor(customButton.BackgroundColor.ToAndroid());
+                        // The cast truncates BorderWidth to whole pixels, so 1.5 gives 1.
+                        _normal.SetStroke(((int)customButton.BorderWidth), customButton.BorderColor.ToAndroid());
+                        _normal.SetCornerRadius(borderRadius);
+
+                        _disabled = new Annotation();
+                        Color c = base.Context.ObtainStyledAttributes(new int[] { Color.ParseColor("#F0F0F0") }).GetColor(0, Color.ParseColor("#F0F0F0"));
+                        _disabled.SetColor(c);
+                        _disabled.SetStroke((int)customButton.BorderWidth, customButton.BorderColor.ToAndroid());
+                        _disabled.SetCornerRadius(borderRadius);
+
+                        Android.Graphics.Drawables.StateListDrawable state = new Android.Graphics.Drawables.StateListDrawable();
+                        // StateListDrawable uses the first matching entry. The not-enabled state
+                        // must come before the empty set, which matches every state.
+                        state.AddState(new int[] { -global::Android.Resource.Attribute.StateEnabled }, _disabled);
+                        state.AddState(new int[] { }, _normal);
+                        // Horizontal padding is 50 px, while the current vertical padding is kept.
+                        Control?.SetPadding(50, Control.PaddingTop, 50, Control.PaddingBottom);
+                        ((TextView)Control).SetTextColor(customBtn.TextColor.ToAndroid());
+                        Control.SetBackground(state);
+                    }
+                    else
+                    {
+                        _normal = new Annotation();
+                        _normal.SetStroke(((int)customButton.BorderWidth), customButton.BorderColor.ToAndroid());
+                        _normal.SetCornerRadius(borderRadius);
+
+                        Android.Graphics.Drawables.StateListDrawable state = new Android.Graphics.Drawables.StateListDrawable();
+                        state.AddState(new int[] { }, _normal);
+
+                        // Image buttons get 10 px padding on all sides, no fill, and only the
+                        // stroke with rounded corners.
+                        Control.SetPadding(10, 10, 10, 10);
+                        Control.SetBackgroundColor(Color.Transparent);
+                        Control.SetBackground(state);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Keeps the enabled look's border in step with the element. The disabled look keeps its
+        /// creation-time values.
+        /// </summary>
+        protected override void OnElementPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            base.OnElementPropertyChanged(sender, e);
+
+            try
+            {
+                var _button = (Button)sender;
+
+                // Only image-less buttons are updated here, even though both branches create
+                // _normal.
+                if (_button.Image == null)
+                {
+                    // _normal stays null until OnElementChanged has styled the button.
+                    if (_normal != null)
+                    {
+                        if (e.PropertyName == "BorderRadius")
+                        {
+                            _normal.SetCornerRadius(borderRadius);
+                        }
+
+                        if (e.PropertyName == "BorderWidth" || e.PropertyName == "BorderColor")
+                        {
+                            _normal.SetStroke((int)_button.BorderWidth, _button.BorderColor.ToAndroid());
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}
