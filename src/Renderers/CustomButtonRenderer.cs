@@ -4,6 +4,7 @@ using ConsumerApp.Droid.Renderers;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using Button = Xamarin.Forms.Button;
 using Color = Android.Graphics.Color;
 
 [assembly: ExportRenderer(typeof(Button), typeof(CustomButtonRenderer), new[] { typeof(VisualMarker.MaterialVisual) })]

@@ -4,6 +4,7 @@ using ConsumerApp.Controls.CustomView;
 using ConsumerApp.Droid.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using Button = Xamarin.Forms.Button;
 
 [assembly: ExportRenderer(typeof(CustomButtonStep), typeof(CustomButtonStepRenderer))]
 namespace ConsumerApp.Droid.Renderers

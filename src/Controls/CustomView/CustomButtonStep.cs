@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace ConsumerApp.Controls.CustomView
+{
+    public class CustomButtonStep : Button
+    {
+    }
+}
