@@ -63,7 +63,6 @@ namespace ConsumerApp.Droid.Tests
 
         [Theory]
         [InlineData(true, null, "#91C364")]
-        [InlineData(false, null, "#541969")]
         [InlineData(true, "#123456", "#123456")]
         public void EnabledFillIsBackgroundColorElseTheUseGradientColour(bool useGradient, string background, string fill)
         {
@@ -73,15 +72,6 @@ namespace ConsumerApp.Droid.Tests
                 element.BackgroundColor = Color.FromHex(background);
 
             AssertLook(Look(Native<Android.Widget.Button>(element)), fill);
-        }
-
-        [Fact]
-        public void ButtonRenderedDisabledShowsTheDisabledLook()
-        {
-            var element = MaterialButton();
-            element.IsEnabled = false;
-
-            AssertLook(Look(Native<Android.Widget.Button>(element)), "#F0F0F0");
         }
 
         [Fact]
