@@ -23,7 +23,7 @@ string Describe(AView view) => view switch
         $"text field focused {search.FindViewById(Id("search_src_text")).IsFocused}, " +
         $"keyboard {((InputMethodManager)context.GetSystemService(Context.InputMethodService)).IsSoftInputShown}",
     TextView text => $"{text.GetType().Name} \"{text.Text}\" colour #{text.CurrentTextColor:X8}" +
-        (text.GetUrls().Length > 0 ? ", links " + string.Join(" ", text.GetUrls().Select(url => url.URL)) : "") +
+        string.Concat(text.GetUrls().Select(url => ", link " + url.URL)) +
         (text.Background is StateListDrawable state && state.Current is GradientDrawable look
             ? $", fill {look.Color}, stroke {look.StrokeWidth}px {look.StrokeColor}, corners {look.CornerRadius}px" : "") +
         $", background {text.Background?.GetType().Name ?? "none"}, padding {text.PaddingLeft},{text.PaddingTop},{text.PaddingRight},{text.PaddingBottom}",
