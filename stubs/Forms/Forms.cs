@@ -38,14 +38,14 @@ namespace Xamarin.Forms
     /// </summary>
     internal static class AppAssemblies
     {
-        public static Assembly[] Get()
-        {
-            var forms = typeof(Element).Assembly.GetName().Name;
-            return Directory.GetFiles(AppContext.BaseDirectory, "*.dll")
+        private static readonly Lazy<Assembly[]> assemblies = new Lazy<Assembly[]>(() =>
+            Directory.GetFiles(AppContext.BaseDirectory, "*.dll")
                 .Select(LoadOrNull)
-                .Where(assembly => assembly?.GetReferencedAssemblies().Any(name => name.Name == forms) == true)
-                .ToArray();
-        }
+                .Where(assembly => assembly?.GetReferencedAssemblies().Any(name => name.Name == typeof(Element).Assembly.GetName().Name) == true)
+                .ToArray());
+
+        /// <summary>Read once: the app's folder does not change while it runs.</summary>
+        public static Assembly[] Get() => assemblies.Value;
 
         private static Assembly LoadOrNull(string path)
         {
