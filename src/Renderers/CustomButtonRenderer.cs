@@ -60,7 +60,7 @@ namespace ConsumerApp.Droid.Renderers
                         _normal.SetCornerRadius(borderRadius);
 
                         _disabled = new Annotation();
-                        Color c = base.Context.ObtainStyledAttributes(new int[] { Color.ParseColor("#F0F0F0") }).GetColor(0, Color.ParseColor("#F0F0F0"));
+                        Color c = Color.ParseColor("#F0F0F0");
                         _disabled.SetColor(c);
                         _disabled.SetStroke((int)customButton.BorderWidth, customButton.BorderColor.ToAndroid());
                         _disabled.SetCornerRadius(borderRadius);

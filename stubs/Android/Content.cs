@@ -1,5 +1,5 @@
-// Stand-in for Mono.Android's Android.Content (Context), Android.Content.Res (Resources,
-// TypedArray), Android.Views.InputMethods (the keyboard) and Android.Support.V4's ResourcesCompat.
+// Stand-in for Mono.Android's Android.Content (Context), Android.Content.Res (Resources),
+// Android.Views.InputMethods (the keyboard) and Android.Support.V4's ResourcesCompat.
 using System;
 using System.IO;
 using System.Linq;
@@ -26,9 +26,6 @@ namespace Android.Content
 
         public Java.Lang.Object GetSystemService(string name) =>
             name == InputMethodService ? inputMethodManager ??= new InputMethodManager() : null;
-
-        /// <summary>There is no theme here, so the array holds no values.</summary>
-        public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray();
     }
 }
 
@@ -66,11 +63,6 @@ namespace Android.Content.Res
                 .Elements("color").FirstOrDefault(color => (string)color.Attribute("name") == name)?.Value;
             return value != null ? Color.ParseColor(value.Trim()) : throw new NotFoundException($"Color resource ID #0x{id:x}");
         }
-    }
-
-    public class TypedArray : Java.Lang.Object
-    {
-        public Color GetColor(int index, int defValue) => new Color(defValue);
     }
 }
 
