@@ -10,7 +10,7 @@ using Color = Android.Graphics.Color;
 [assembly: ExportRenderer(typeof(Button), typeof(CustomButtonRenderer), new[] { typeof(VisualMarker.MaterialVisual) })]
 namespace ConsumerApp.Droid.Renderers
 {
-    using Annotation = global::Android.Graphics.Drawables.GradientDrawable;
+    using global::Android.Graphics.Drawables;
     /// <summary>
     /// Styles every Material-visual Button. Buttons without an Image get a rounded fill with
     /// enabled and disabled looks, and image buttons get only a rounded border.
@@ -22,8 +22,8 @@ namespace ConsumerApp.Droid.Renderers
         /// re-applies this constant, not the element's value.
         /// </summary>
         private const int borderRadius = 30;
-        private Annotation _normal;
-        private Annotation _disabled;
+        private GradientDrawable _normal;
+        private GradientDrawable _disabled;
 
         public CustomButtonRenderer(Android.Content.Context context) : base(context) { }
         protected override void OnElementChanged(ElementChangedEventArgs<Button> e)
@@ -48,7 +48,7 @@ namespace ConsumerApp.Droid.Renderers
                             GradientColors = "#541969";
                         }
                         customButton.TextColor = customBtn.TextColor;
-                        _normal = new Annotation();
+                        _normal = new GradientDrawable();
                         // All RGB channels at -1 is Forms' Color.Default, meaning no
                         // BackgroundColor was set. Only then is the UseGradient colour used.
                         if (customButton.BackgroundColor.R == -1 && customButton.BackgroundColor.G == -1 && customButton.BackgroundColor.B == -1)
@@ -59,7 +59,7 @@ namespace ConsumerApp.Droid.Renderers
                         _normal.SetStroke(((int)customButton.BorderWidth), customButton.BorderColor.ToAndroid());
                         _normal.SetCornerRadius(borderRadius);
 
-                        _disabled = new Annotation();
+                        _disabled = new GradientDrawable();
                         Color c = Color.ParseColor("#F0F0F0");
                         _disabled.SetColor(c);
                         _disabled.SetStroke((int)customButton.BorderWidth, customButton.BorderColor.ToAndroid());
@@ -77,7 +77,7 @@ namespace ConsumerApp.Droid.Renderers
                     }
                     else
                     {
-                        _normal = new Annotation();
+                        _normal = new GradientDrawable();
                         _normal.SetStroke(((int)customButton.BorderWidth), customButton.BorderColor.ToAndroid());
                         _normal.SetCornerRadius(borderRadius);
 
