@@ -1,4 +1,3 @@
-using Android.Widget;
 using ConsumerApp.Controls.CustomView;
 using ConsumerApp.Droid.Renderers;
 using System;
@@ -34,35 +33,34 @@ namespace ConsumerApp.Droid.Renderers
             {
                 if (Control != null)
                 {
-                    var customButton = e.NewElement;
+                    var button = e.NewElement;
 
-                    if (customButton.Image == null)
+                    if (button.Image == null)
                     {
                         // Only a CustomButton gets styled. For other buttons this gives null, and
                         // the catch below ends styling.
-                        var customBtn = customButton as CustomButton;
+                        var customButton = button as CustomButton;
                         // UseGradient only picks between two solid fill colours.
-                        var GradientColors = "#91C364";
-                        if (!customBtn.UseGradient)
+                        var fillColor = "#91C364";
+                        if (!customButton.UseGradient)
                         {
-                            GradientColors = "#541969";
+                            fillColor = "#541969";
                         }
-                        customButton.TextColor = customBtn.TextColor;
+                        button.TextColor = customButton.TextColor;
                         _normal = new GradientDrawable();
                         // All RGB channels at -1 is Forms' Color.Default, meaning no
                         // BackgroundColor was set. Only then is the UseGradient colour used.
-                        if (customButton.BackgroundColor.R == -1 && customButton.BackgroundColor.G == -1 && customButton.BackgroundColor.B == -1)
-                            _normal.SetColor(Color.ParseColor(GradientColors));
+                        if (button.BackgroundColor.R == -1 && button.BackgroundColor.G == -1 && button.BackgroundColor.B == -1)
+                            _normal.SetColor(Color.ParseColor(fillColor));
                         else
-                            _normal.SetColor(customButton.BackgroundColor.ToAndroid());
+                            _normal.SetColor(button.BackgroundColor.ToAndroid());
                         // The cast truncates BorderWidth to whole pixels, so 1.5 gives 1.
-                        _normal.SetStroke(((int)customButton.BorderWidth), customButton.BorderColor.ToAndroid());
+                        _normal.SetStroke(((int)button.BorderWidth), button.BorderColor.ToAndroid());
                         _normal.SetCornerRadius(borderRadius);
 
                         _disabled = new GradientDrawable();
-                        Color c = Color.ParseColor("#F0F0F0");
-                        _disabled.SetColor(c);
-                        _disabled.SetStroke((int)customButton.BorderWidth, customButton.BorderColor.ToAndroid());
+                        _disabled.SetColor(Color.ParseColor("#F0F0F0"));
+                        _disabled.SetStroke((int)button.BorderWidth, button.BorderColor.ToAndroid());
                         _disabled.SetCornerRadius(borderRadius);
 
                         Android.Graphics.Drawables.StateListDrawable state = new Android.Graphics.Drawables.StateListDrawable();
@@ -72,13 +70,13 @@ namespace ConsumerApp.Droid.Renderers
                         state.AddState(new int[] { }, _normal);
                         // Horizontal padding is 50 px, while the current vertical padding is kept.
                         Control?.SetPadding(50, Control.PaddingTop, 50, Control.PaddingBottom);
-                        ((TextView)Control).SetTextColor(customBtn.TextColor.ToAndroid());
+                        Control.SetTextColor(customButton.TextColor.ToAndroid());
                         Control.SetBackground(state);
                     }
                     else
                     {
                         _normal = new GradientDrawable();
-                        _normal.SetStroke(((int)customButton.BorderWidth), customButton.BorderColor.ToAndroid());
+                        _normal.SetStroke(((int)button.BorderWidth), button.BorderColor.ToAndroid());
                         _normal.SetCornerRadius(borderRadius);
 
                         Android.Graphics.Drawables.StateListDrawable state = new Android.Graphics.Drawables.StateListDrawable();
@@ -107,11 +105,11 @@ namespace ConsumerApp.Droid.Renderers
 
             try
             {
-                var _button = (Button)sender;
+                var button = (Button)sender;
 
                 // Only image-less buttons are updated here, even though both branches create
                 // _normal.
-                if (_button.Image == null)
+                if (button.Image == null)
                 {
                     // _normal stays null until OnElementChanged has styled the button.
                     if (_normal != null)
@@ -123,7 +121,7 @@ namespace ConsumerApp.Droid.Renderers
 
                         if (e.PropertyName == "BorderWidth" || e.PropertyName == "BorderColor")
                         {
-                            _normal.SetStroke((int)_button.BorderWidth, _button.BorderColor.ToAndroid());
+                            _normal.SetStroke((int)button.BorderWidth, button.BorderColor.ToAndroid());
                         }
                     }
                 }
