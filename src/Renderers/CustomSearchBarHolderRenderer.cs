@@ -6,7 +6,6 @@ using ConsumerApp.Droid.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using XView = Android.Views.View;
-using XViewGroup = Android.Views.ViewGroup;
 
 [assembly: ExportRenderer(typeof(CustomSearchBarHolder), typeof(CustomSearchBarHolderRenderer))]
 namespace ConsumerApp.Droid.Renderers
@@ -25,9 +24,8 @@ namespace ConsumerApp.Droid.Renderers
             {
                 base.OnElementChanged(e);
 
-                var element = Element;
                 // A transparent Forms background lets only the tinted plate show.
-                element.BackgroundColor = Xamarin.Forms.Color.Transparent;
+                Element.BackgroundColor = Xamarin.Forms.Color.Transparent;
 
                 var searchView = Control;
 

@@ -8,14 +8,8 @@ using ConsumerApp.Controls.CustomView;
 using ConsumerApp.Droid.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using XColor = Android.Graphics.Color;
 using XContext = Android.Content.Context;
-using XEditText = Android.Widget.EditText;
-using XImageView = Android.Widget.ImageView;
-using XSearchView = Android.Widget.SearchView;
-using XTextUtils = Android.Text.TextUtils;
 using XView = Android.Views.View;
-using XViewGroup = Android.Views.ViewGroup;
 
 [assembly: ExportRenderer(typeof(CustomSearchBar), typeof(CustomSearchBarRenderer))]
 namespace ConsumerApp.Droid.Renderers
@@ -36,8 +30,7 @@ namespace ConsumerApp.Droid.Renderers
             {
                 base.OnElementChanged(e);
 
-                var element = Element;
-                element.BackgroundColor = Xamarin.Forms.Color.Transparent;
+                Element.BackgroundColor = Xamarin.Forms.Color.Transparent;
 
                 var searchView = Control;
 

@@ -13,14 +13,6 @@ using Android.Text.Util;
 using Android.Util;
 using Android.Views;
 
-namespace Android.Text
-{
-    /// <summary>Named by a renderer's using alias; no member of it is called.</summary>
-    public static class TextUtils
-    {
-    }
-}
-
 namespace Android.Text.Util
 {
     [Flags]
