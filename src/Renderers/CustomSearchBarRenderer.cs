@@ -69,7 +69,7 @@ namespace ConsumerApp.Droid.Renderers
                     var clearBtnId = searchView.Context.Resources.GetIdentifier("android:id/search_close_btn", null, null);
                     ImageView clearBtn = (ImageView)searchView.FindViewById(clearBtnId);
 
-                    clearBtn.SetColorFilter(Android.Graphics.Color.Rgb(255, 255, 255));
+                    clearBtn.SetColorFilter(Android.Graphics.Color.White);
                     clearBtn.SetBackgroundColor(Android.Graphics.Color.Rgb(230, 0, 126));
                 }
             }

@@ -18,6 +18,7 @@ namespace Android.Graphics
         }
 
         public static Color Transparent => new Color(0);
+        public static Color White => new Color(-1);
 
         public byte A => (byte)(argb >> 24);
         public byte R => (byte)(argb >> 16);
