@@ -22,8 +22,8 @@ namespace ConsumerApp.Droid.Renderers
         protected override AView GetCellCore(Cell item, AView convertView, ViewGroup parent, Context context)
         {
             AView cell = base.GetCellCore(item, convertView, parent, context);
-            AView spacer = ((LinearLayout)cell).GetChildAt(1);
-            TextView textLabel = (TextView)((LinearLayout)spacer).GetChildAt(0);
+            AView textLayout = ((LinearLayout)cell).GetChildAt(1);
+            TextView textLabel = (TextView)((LinearLayout)textLayout).GetChildAt(0);
             textLabel.SetTextColor(new XColor(ResourcesCompat.GetColor(context.Resources, Resource.Color.MainColor, null)));
             return cell;
         }
