@@ -41,7 +41,6 @@ namespace ConsumerApp.Droid.Renderers
             // Dip units make the Forms font size density-independent.
             textView.SetTextSize(ComplexUnitType.Dip, (float)label.FontSize);
             SetNativeControl(textView);
-            return;
         }
     }
 }
