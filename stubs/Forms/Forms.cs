@@ -60,7 +60,7 @@ namespace Xamarin.Forms
         }
     }
 
-    /// <summary>The services that Xamarin.Forms Core asks of the platform; those no job needs refuse.</summary>
+    /// <summary>The services that Xamarin.Forms Core asks of the platform; those that the renderers never reach throw NotSupportedException.</summary>
     internal class AndroidPlatformServices : IPlatformServices
     {
         private static readonly Dictionary<NamedSize, double> namedSizes = new Dictionary<NamedSize, double>
